@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AOMary;
 
 public partial class RMScript : RandomMap
 {
@@ -167,7 +168,7 @@ public partial class RMScript : RandomMap
     List<Area> navalPlayerIslands = new List<Area>();
 
     Area createNavalScenarioIsland(List<Constraint> constraints, string islandName,
-        float x, float z, float minFraction, float maxFraction, bool sandbar)
+        float x, float z, float minFraction, float maxFraction, bool sandbar = false)
     {
         int numTries = 0;
         Constraint distanceToEid = new TypeDistanceConstraint("gold v stone island" + islandName, "MineGold", 6.0f);

@@ -132,7 +132,7 @@ namespace AOMary
 
         static string Call(string name, params object[] args)
         {
-            return name + "(" + string.Join(", ", args.Select(a => Convert.ToString(a is float f ? Math.Round(f, 3) : a, CultureInfo.InvariantCulture))) + ")";
+            return name + "(" + string.Join(", ", args.Select(a => a is float f ? f.ToString("G4", CultureInfo.InvariantCulture) : Convert.ToString(a, CultureInfo.InvariantCulture))) + ")";
         }
         void Condition(string name, params object[] args) { CurrentTrigger.Conditions.Add(Call(name, args)); }
         void Effect(string name, params object[] args) { CurrentTrigger.Effects.Add(Call(name, args)); }

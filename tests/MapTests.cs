@@ -24,7 +24,7 @@ public class MapTests
 
 	[Theory]
 	[InlineData(false, 1, 485)]
-	[InlineData(true, 1, 545)]
+	[InlineData(true, 3, 731)]
 	public void StartSizesTheMapByMapSizeAndPlayersOnTheHumansIsland(bool coop, int mapSize, int expectedMeters)
 	{
 		var map = Run(coop, mapSize);

@@ -127,7 +127,7 @@ namespace AOMary
         public void SetTriggerOr(bool on) { CurrentTrigger.Or = on; }
         public void SetTriggerPriority(int priority) { CurrentTrigger.Priority = priority; }
         public void SetTriggerActive(bool on) { CurrentTrigger.Active = on; }
-        public void RemoveTriggerCondition(string name) { CurrentTrigger.Conditions.RemoveAll(c => c == name || c.StartsWith(name + "(")); }
+        public void RemoveTriggerCondition(string name) { CurrentTrigger.Conditions.Remove(name); }
         public string GetTriggerLocationString(float xMeters, float zMeters) { return string.Format(CultureInfo.InvariantCulture, "{0:0.#},0,{1:0.#}", xMeters, zMeters); }
 
         static string Call(string name, params object[] args)

@@ -542,7 +542,7 @@ public partial class RMScript : RandomMap
 			for(long j = 0; j<centerIslandPos.Count; j++){
 				TriggerEffect_AIFunc(i, "addXCoord", (int) XFractionToMeters(centerIslandPos[(int)j].X));
 				// The values are truncated to whole meters before being passed to the AI.
-				TriggerEffect_AIFunc(i, "addZCoord", (int) XFractionToMeters(centerIslandPos[(int)j].Z));
+				TriggerEffect_AIFunc(i, "addZCoord", (int) ZFractionToMeters(centerIslandPos[(int)j].Z));
 			}
 			
 			// This gives one attack index list over all recorded island positions.

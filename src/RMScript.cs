@@ -145,43 +145,43 @@ public partial class RMScript : RandomMap
 
 		float playerIslandTiles = AreaTilesToFraction(7750 + settingMapSize * 250);
 
-		Area L = new Area("Island Player humans");
-		L.SetSize(playerIslandTiles, playerIslandTiles);
-		L.SetBaseHeight(2f);
-		L.SetMix(baseMix);
-		L.SetLocation(0.05f, 0.625f);
-		L.SetElevationType(ElevationType.ElevationHills);
-		L.SetElevationNoiseParams(0.01f, 7, 0.5f, 12.0f, 1.0f);
-		L.SetCoherence(0.65f);
+		Area playerIsland = new Area("Island Player humans");
+		playerIsland.SetSize(playerIslandTiles, playerIslandTiles);
+		playerIsland.SetBaseHeight(2f);
+		playerIsland.SetMix(baseMix);
+		playerIsland.SetLocation(0.05f, 0.625f);
+		playerIsland.SetElevationType(ElevationType.ElevationHills);
+		playerIsland.SetElevationNoiseParams(0.01f, 7, 0.5f, 12.0f, 1.0f);
+		playerIsland.SetCoherence(0.65f);
 		// The influence points stretch the island along the x = 0 edge between z 0.425 and 0.85,
 		// around the human start points. The enemy island mirrors these points on the z = 0 edge.
-		L.AddInfluencePoint(0.000f, 0.425f);
-		L.AddInfluencePoint(0.025f, 0.450f);
-		L.AddInfluencePoint(0.060f, 0.65f);
-		L.AddInfluencePoint(0.000f, 0.850f);
-		L.SetSmoothDistance(10);
-		L.AddToClass(mClassIsland);
-		L.SetHeightBlend(3);
-		L.Build();
-		navalPlayerIslands.Add(L);
+		playerIsland.AddInfluencePoint(0.000f, 0.425f);
+		playerIsland.AddInfluencePoint(0.025f, 0.450f);
+		playerIsland.AddInfluencePoint(0.060f, 0.65f);
+		playerIsland.AddInfluencePoint(0.000f, 0.850f);
+		playerIsland.SetSmoothDistance(10);
+		playerIsland.AddToClass(mClassIsland);
+		playerIsland.SetHeightBlend(3);
+		playerIsland.Build();
+		navalPlayerIslands.Add(playerIsland);
 
-		L = new Area("Island Player enemy");
-		L.SetSize(playerIslandTiles, playerIslandTiles);
-		L.SetBaseHeight(2f);
-		L.SetMix(baseMix);
-		L.SetLocation(0.625f, 0.05f);
-		L.SetElevationType(ElevationType.ElevationHills);
-		L.SetElevationNoiseParams(0.01f, 7, 0.5f, 12.0f, 1.0f);
-		L.SetCoherence(0.65f);
-		L.AddInfluencePoint(0.425f, 0.000f);
-		L.AddInfluencePoint(0.450f, 0.025f);
-		L.AddInfluencePoint(0.650f, 0.060f);
-		L.AddInfluencePoint(0.850f, 0.000f);
-		L.SetSmoothDistance(10);
-		L.AddToClass(mClassIsland);
-		L.SetHeightBlend(3);
-		L.Build();
-		navalPlayerIslands.Add(L);
+		playerIsland = new Area("Island Player enemy");
+		playerIsland.SetSize(playerIslandTiles, playerIslandTiles);
+		playerIsland.SetBaseHeight(2f);
+		playerIsland.SetMix(baseMix);
+		playerIsland.SetLocation(0.625f, 0.05f);
+		playerIsland.SetElevationType(ElevationType.ElevationHills);
+		playerIsland.SetElevationNoiseParams(0.01f, 7, 0.5f, 12.0f, 1.0f);
+		playerIsland.SetCoherence(0.65f);
+		playerIsland.AddInfluencePoint(0.425f, 0.000f);
+		playerIsland.AddInfluencePoint(0.450f, 0.025f);
+		playerIsland.AddInfluencePoint(0.650f, 0.060f);
+		playerIsland.AddInfluencePoint(0.850f, 0.000f);
+		playerIsland.SetSmoothDistance(10);
+		playerIsland.AddToClass(mClassIsland);
+		playerIsland.SetHeightBlend(3);
+		playerIsland.Build();
+		navalPlayerIslands.Add(playerIsland);
 
 		Grouping TCPair;
 		TCPair = new Grouping("Player 1 Grouping", "Shared_Player1_Age2_Barracks");
@@ -716,22 +716,22 @@ public partial class RMScript : RandomMap
     /// </summary>
     void createNavalPlayerIslands(string islandName, float minFraction, float maxFraction, float coherence, float xLocFraction, float zLocFraction)
     {
-        Area Q = new Area(islandName);
-        Q.SetSize(minFraction, maxFraction);
-        Q.SetBaseHeight(2);
-        Q.SetMix(baseMix);
+        Area island = new Area(islandName);
+        island.SetSize(minFraction, maxFraction);
+        island.SetBaseHeight(2);
+        island.SetMix(baseMix);
         if (xLocFraction >= 0 && zLocFraction >= 0)
         {
-            Q.SetLocation(xLocFraction, zLocFraction);
+            island.SetLocation(xLocFraction, zLocFraction);
         }
-        Q.SetElevationType(ElevationType.ElevationHills);
-        Q.SetElevationNoiseParams(0.01f, 7, 0.5f, 12.0f, 1.0f);
-        Q.SetCoherence(coherence);
-        Q.SetSmoothDistance(10);
-        Q.AddToClass(mClassIsland);
-        Q.SetHeightBlend(3);
+        island.SetElevationType(ElevationType.ElevationHills);
+        island.SetElevationNoiseParams(0.01f, 7, 0.5f, 12.0f, 1.0f);
+        island.SetCoherence(coherence);
+        island.SetSmoothDistance(10);
+        island.AddToClass(mClassIsland);
+        island.SetHeightBlend(3);
 
-        Q.Build();
-        navalPlayerIslands.Add(Q);
+        island.Build();
+        navalPlayerIslands.Add(island);
     }
 }

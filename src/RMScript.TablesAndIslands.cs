@@ -170,9 +170,6 @@ public partial class RMScript : RandomMap
     Area createNavalScenarioIsland(List<Constraint> constraints, string islandName,
         float x, float z, float minFraction, float maxFraction, bool sandbar = false)
     {
-        int numTries = 0;
-        Constraint distanceToEid = new TypeDistanceConstraint("gold v stone island" + islandName, "MineGold", 6.0f);
-
         // Build an influence list.
         var influence_points = new List<InfluencePoint>();
 
@@ -246,10 +243,8 @@ public partial class RMScript : RandomMap
         // callers must handle a null island.
         if (!ourIsland.Build())
         {
-            numTries++;
             return null;
         }
-        numTries = 0;
 
         ObjectDef starterObeliskUnit = new ObjectDef(islandName + "units");
         starterObeliskUnit.AddItem("Qst_Obelisk", 1, 2);
@@ -282,7 +277,7 @@ public partial class RMScript : RandomMap
         // list of lists of armies that need to be activated
         List<List<int>> teamArmyActivationList = new List<List<int>> { new List<int> { 5, 1 }, new List<int> { 2 } };
         // for team human
-        if (isTeamHuman == true)
+        if (isTeamHuman)
         {
             // add 3 to list of player numbers
             teamPlayerNumberList.Add(3);

@@ -250,9 +250,7 @@ public partial class RMScript : RandomMap
 		// actually placed. The count can be less than four if a dock failed its constraints.
 		for ( int i = 0; i < playerDocks.GetNumberUnitsPlaced(); i++ )
 		{
-			float dockX, dockZ;
-			dockX = dockZ = 0;
-			GetUnitPosition( playerDocks.GetUnitPlaced( i ), out dockX, out dockZ );
+			GetUnitPosition( playerDocks.GetUnitPlaced( i ), out float dockX, out float dockZ );
 			// Each dock position is converted from meters back to map fractions. Two towers are
 			// requested near each dock, on top of the six fixed spots above.
 			playerTower.PlaceAtLoc( 2, XMetersToFraction(dockX), ZMetersToFraction(dockZ),2 );
@@ -496,19 +494,19 @@ public partial class RMScript : RandomMap
 		
 		// These stone mines are placed by area center fraction: one near the humans' x = 0 edge,
 		// and one near the enemy's z = 0 edge.
-		createStoneMine(stoneConstraints, "stone humans", 2, 0, (float) (0.20), 0, (float) (0.50), mapMineSizes.eMaxMine);
+		createStoneMine(stoneConstraints, "stone humans", 2, 0, 0.20f, 0, 0.50f, mapMineSizes.eMaxMine);
 		if (isThreePlayerMap)
 		{
-			createStoneMine(stoneConstraints, "stone coop", 2, 0, (float) (0.20), 0, (float) (0.75), mapMineSizes.eMaxMine);
+			createStoneMine(stoneConstraints, "stone coop", 2, 0, 0.20f, 0, 0.75f, mapMineSizes.eMaxMine);
 		}
-		createStoneMine(stoneConstraints, "stone ai", 2, 0, (float) (0.20), (float) (0.50), 0, mapMineSizes.eMaxMine);
+		createStoneMine(stoneConstraints, "stone ai", 2, 0, 0.20f, 0.50f, 0, mapMineSizes.eMaxMine);
 		
 		PlaceResourceInQuadrants(mapResourcesTable[settingMapResources, 9] * cNumberNonGaiaPlayers,
 		                        	(xDir, zDir, index, count) => createShoreFish(shoreFishConstraints, "shore fish " + index, 
-		                        	                                   count, 0f, (float) .25, (float) (.5 + xDir * .25), (float) (.5 + zDir * .25)));
+		                        	                                   count, 0f, .25f, .5f + xDir * .25f, .5f + zDir * .25f));
 		PlaceResourceInQuadrants(mapResourcesTable[settingMapResources, 10] * cNumberNonGaiaPlayers,
 		                        	(xDir, zDir, index, count) => createWaterFish(waterFishConstraints, "water fish " + index, 
-		                        	                                   count, 0f, (float) .25, (float) (.5 + xDir * .25), (float) (.5 + zDir * .25)));
+		                        	                                   count, 0f, .25f, .5f + xDir * .25f, .5f + zDir * .25f));
 
 
 		// ** Naval Specific Stuff **
@@ -539,17 +537,17 @@ public partial class RMScript : RandomMap
 			// The AI arrays are sized from the island count before any coordinates are added.
 			TriggerEffect_AIFunc( i, "initializeArrays", centerIslandPos.Count);
 
-			for(long j = 0; j<centerIslandPos.Count; j++){
-				TriggerEffect_AIFunc(i, "addXCoord", (int) XFractionToMeters(centerIslandPos[(int)j].X));
+			for(int j = 0; j<centerIslandPos.Count; j++){
+				TriggerEffect_AIFunc(i, "addXCoord", (int) XFractionToMeters(centerIslandPos[j].X));
 				// The values are truncated to whole meters before being passed to the AI.
-				TriggerEffect_AIFunc(i, "addZCoord", (int) ZFractionToMeters(centerIslandPos[(int)j].Z));
+				TriggerEffect_AIFunc(i, "addZCoord", (int) ZFractionToMeters(centerIslandPos[j].Z));
 			}
 			
 			// This gives one attack index list over all recorded island positions.
 			List<int> randomAttackIndices = GenerateRandomAttackIndexList(centerIslandPos.Count);
 			
-			for(long j = 0; j<randomAttackIndices.Count; j++){
-				TriggerEffect_AIFunc(i, "addRandomIndex", randomAttackIndices[(int) j]);
+			for(int j = 0; j<randomAttackIndices.Count; j++){
+				TriggerEffect_AIFunc(i, "addRandomIndex", randomAttackIndices[j]);
 			}
 			
 			TriggerEffect_AIFunc(i, "setPlayerToAttack", 4);
@@ -575,9 +573,9 @@ public partial class RMScript : RandomMap
 		// at each island center so player 2 sees what stands there.
 		TriggerEffect_ModifyProtounit(2, "SpyglassRevealer", ModifyProtoUnitFields.LOS, 30.0f);
 		
-		for(long j = 0; j<centerIslandPos.Count; j++){
+		for(int j = 0; j<centerIslandPos.Count; j++){
 		  //Convert island coords to trigger string
-		  string coordsIsland = GetTriggerLocationString(XFractionToMeters(centerIslandPos[(int)j].X), ZFractionToMeters(centerIslandPos[(int)j].Z));
+		  string coordsIsland = GetTriggerLocationString(XFractionToMeters(centerIslandPos[j].X), ZFractionToMeters(centerIslandPos[j].Z));
 		  TriggerEffect_UnitCreate(2, "SpyglassRevealer", coordsIsland);
 		}
 

@@ -591,8 +591,8 @@ public partial class RMScript : RandomMap
 
 		// Player 2's town center adds 60 population cap, and its costly units each count 50 less.
 		PopFixer(2);
-		// Tech 996 is set to status 2 for player 2.
-		TriggerEffect_SetTechStatus(2, 996, 2);
+		// Tech 996 is made active for player 2.
+		TriggerEffect_SetTechStatus(2, 996, m_TechStatusActive);
 
 		
 		// Task Force for trigger reasons
